@@ -1,0 +1,66 @@
+using UnityEngine;
+
+public class Crown : MonoBehaviour {
+
+    private GameSquare currentSquare;
+    private Hero currentHero;
+	// Use this for initialization
+	void Start () {
+        this.currentSquare = null;
+        this.currentHero = null;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+    void PositionCrownOnHero(Hero hero)
+    {
+        Vector3 pos = hero.transform.position;
+        Vector3 newPos = new Vector3(pos.x, pos.y , pos.z);
+        this.transform.position = newPos;
+    }
+
+    void PositionCrownOnSquare(GameSquare square)
+    {
+        this.transform.position = square.transform.position;
+    }
+
+    public void SetSquare(GameSquare square)
+    {
+        if(currentSquare != null)
+        {
+            currentSquare.crown = null;
+        }
+
+        this.currentSquare = square;
+        this.currentSquare.crown = this;
+
+        /* disconnect from owner hero */
+        if(currentHero != null)
+        {
+            this.currentHero.RemoveCrown(this);
+            this.currentHero = null;
+        }
+
+        gameObject.SetActive(true);
+
+        PositionCrownOnSquare(square);
+    }
+
+    public void SetHero(Hero hero)
+    {
+        if (currentSquare != null)
+        {
+            currentSquare.crown = null;
+            currentSquare = null;
+        }
+
+        this.currentHero = hero;
+        this.currentHero.WearCrown(this);
+        gameObject.SetActive(false);
+
+        PositionCrownOnHero(hero);
+    }
+}
