@@ -145,7 +145,7 @@ public class BoardManager : MonoBehaviour {
         return newSquare;
     }
 
-    private void InitBoard(enSquare squareTypeFirst)
+    public void InitBoard(enSquare squareTypeFirst)
     {
         this.boardDepth = 0;
         startSquare = SpawnSquare(null, squareTypeFirst, enDirection.Left);

@@ -5,7 +5,7 @@ public class Crown : MonoBehaviour {
     private GameSquare currentSquare;
     private Hero currentHero;
 	// Use this for initialization
-	void Start () {
+	void Awake () {
         this.currentSquare = null;
         this.currentHero = null;
 	}

@@ -50,6 +50,7 @@ public class DieArea : MonoBehaviour
     {
         this.diceSum = 0;
         this.diceRolled = 0;
+        this.tossResults.Clear();
         foreach (Die die in diceList)
         {
             die.rollDone = dieAreaRollDone;

@@ -1,0 +1,4 @@
+public enum PlayerColor
+{
+    PColorGreen, PColorRed, PColorYellow, PColorBlue, PColorWhite, PColorBlack
+}

@@ -1,0 +1,5 @@
+public class StepSquare : GameSquare {
+
+    public int value1;
+    public int value2;
+}
