@@ -3,15 +3,15 @@ namespace UnityEngine
 {
     public class SmoothFollow : MonoBehaviour
     {
+        private const float DISTANCE = 10.0f;
+        private const float HEIGHT = 5.0f;
         public Transform target;
-        public float distance = 10.0f;
-        public float height = 5.0f;
 
         void LateUpdate()
         {
             if (this.target != null)
             {
-                this.transform.position = this.target.position + new Vector3(0, this.height, -this.distance);
+                this.transform.position = this.target.position + new Vector3(0, HEIGHT, -DISTANCE);
             }
         }
     }
