@@ -74,11 +74,6 @@ namespace UnityEngine
             get { return (Transform)this.components[0]; }
         }
 
-        public bool activeSelf
-        {
-            get { return this.active; }
-        }
-
         public bool activeInHierarchy
         {
             get { return this.active && (this.transform.parent == null || this.transform.parent.gameObject.activeInHierarchy); }
