@@ -58,8 +58,9 @@ public class EventManager : MonoBehaviour
             return;
         }
 
-        TriggerSingleEvent(this.gameEvents[0]);
+        GameEvents gameEvent = this.gameEvents[0];
         this.gameEvents.RemoveAt(0);
+        TriggerSingleEvent(gameEvent);
     }
 
     private void HandleSkullRollDone(List<int> tossResults)
@@ -96,7 +97,11 @@ public class EventManager : MonoBehaviour
             }
         }
 
-        if (this.eventsDone != null)
+        if (this.gameEvents.Count > 0)
+        {
+            TriggerAllEvents();
+        }
+        else if (this.eventsDone != null)
         {
             this.eventsDone(this.currentHero, this.currentGameSquare);
         }
@@ -109,7 +114,11 @@ public class EventManager : MonoBehaviour
         {
             currentHero.points++;
             gameManager.HandleChangeInStates(currentHero);
-            if (this.eventsDone != null)
+            if (this.gameEvents.Count > 0)
+            {
+                TriggerAllEvents();
+            }
+            else if (this.eventsDone != null)
             {
                 this.eventsDone(this.currentHero, this.currentGameSquare);
             }

@@ -131,6 +131,23 @@ public class GameTests
     }
 
     [Fact]
+    public void EveryEventOfALandingRunsBeforeTheTurnPasses()
+    {
+        GameManager gameManager = StartGame();
+        Hero hero = gameManager.gameHeroes[0];
+        gameManager.gameCrown.SetHero(hero);
+        int done = 0;
+        gameManager.eventManager.eventsDone = (doneHero, doneSquare) => done++;
+        gameManager.eventManager.SetHeroAndSquare(hero, hero.CurrentSquare);
+        gameManager.eventManager.AddGameEvents(new List<GameEvents> { GameEvents.Skull, GameEvents.Skull });
+
+        gameManager.eventManager.TriggerAllEvents();
+
+        Assert.Equal(2, hero.points);
+        Assert.Equal(1, done);
+    }
+
+    [Fact]
     public void ASkullLandedOnWithoutTheCrownHitsTheHeroesOnStepsOfTheNextRoll()
     {
         GameManager gameManager = StartGame();
