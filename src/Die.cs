@@ -15,7 +15,7 @@ public class Die : MonoBehaviour
 
     public RollDone rollDone;
 
-    private enDieState dieSate;
+    private enDieState dieState;
 
     private int dieValue = 1;
 
@@ -29,14 +29,14 @@ public class Die : MonoBehaviour
 
     public void TossDie()
     {
-        if (this.dieSate == enDieState.Rolling)
+        if (this.dieState == enDieState.Rolling)
         {
             return;
         }
 
         dieRb.AddForce(new Vector3(0.1f, 1f, 0.1f) * forceStrength, forceMode);
         dieRb.AddTorque(UnityEngine.Random.onUnitSphere * torque, forceMode);
-        this.dieSate = enDieState.Rolling;
+        this.dieState = enDieState.Rolling;
     }
 
     void Start()
@@ -47,9 +47,9 @@ public class Die : MonoBehaviour
     void Update()
     {
 
-        if (this.dieSate == enDieState.Rolling && this.dieRb.IsSleeping())
+        if (this.dieState == enDieState.Rolling && this.dieRb.IsSleeping())
         {
-            this.dieSate = enDieState.Stopped;
+            this.dieState = enDieState.Stopped;
 
             // Did we land on a value-side?
             RaycastHit hit;
