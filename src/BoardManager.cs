@@ -52,21 +52,21 @@ public class BoardManager : MonoBehaviour {
         switch (squareType)
         {
             case enSquare.EmptySquare:
-                return (GameSquare)Instantiate(this.gameSquarePrefab, new Vector3(0, 0, 0), Quaternion.identity);
+                return Instantiate(this.gameSquarePrefab, new Vector3(0, 0, 0), Quaternion.identity);
 
             case enSquare.StartSquare:
-                return (GameSquare)Instantiate(this.startSquarePrefab, new Vector3(0, 0, 0), Quaternion.identity);
+                return Instantiate(this.startSquarePrefab, new Vector3(0, 0, 0), Quaternion.identity);
 
             case enSquare.SkullSquare:
-                return (GameSquare)Instantiate(this.skullSquarePrefab, new Vector3(0, 0, 0), Quaternion.identity);
+                return Instantiate(this.skullSquarePrefab, new Vector3(0, 0, 0), Quaternion.identity);
 
             case enSquare.StepSquare:
-                return (GameSquare)Instantiate(this.stepSquarePrefab, new Vector3(0, 0, 0), Quaternion.identity);
+                return Instantiate(this.stepSquarePrefab, new Vector3(0, 0, 0), Quaternion.identity);
 
             case enSquare.EMSquare:
-                return (GameSquare)Instantiate(this.eMSquarePrefab, new Vector3(0, 0, 0), Quaternion.identity);
+                return Instantiate(this.eMSquarePrefab, new Vector3(0, 0, 0), Quaternion.identity);
             case enSquare.QMSquare:
-                return (GameSquare)Instantiate(this.qMSquarePrefab, new Vector3(0, 0, 0), Quaternion.identity);
+                return Instantiate(this.qMSquarePrefab, new Vector3(0, 0, 0), Quaternion.identity);
             default:
                 return null;
         }

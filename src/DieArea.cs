@@ -35,7 +35,7 @@ public class DieArea : MonoBehaviour
 
     public void AddDie()
     {
-        Die newDie = (Die)Instantiate(this.diePrefab, transform.position, Quaternion.identity);
+        Die newDie = Instantiate(this.diePrefab, transform.position, Quaternion.identity);
         diceList.Add(newDie);
         /* make a child */
         newDie.transform.parent = this.transform;

@@ -81,7 +81,7 @@ public class GameManager : MonoBehaviour {
 
     Hero spawnHero(GameSquare gameSquare, PlayerColor pColor = PlayerColor.PColorBlack)
     {
-        Hero newHero = (Hero)Instantiate(gameHero, new Vector3(0, 0, 0), Quaternion.identity);
+        Hero newHero = Instantiate(gameHero, new Vector3(0, 0, 0), Quaternion.identity);
         newHero.SetSquare(gameSquare);
         newHero.enteredSquare = HandleArrivalAtSquare;
         newHero.statesChanged = HandleChangeInStates;
@@ -106,7 +106,7 @@ public class GameManager : MonoBehaviour {
 
     void InitDieArea()
     {
-        this.dieArea = (DieArea)Instantiate(this.dieAreaPrefab, new Vector3(0, 0, 0), Quaternion.identity);
+        this.dieArea = Instantiate(this.dieAreaPrefab, new Vector3(0, 0, 0), Quaternion.identity);
         this.dieArea.AddDie();
         this.dieArea.AddDie();
         this.dieArea.rollDone = HandleDieRollDone;
@@ -114,7 +114,7 @@ public class GameManager : MonoBehaviour {
 
     void InitCrown()
     {
-        this.gameCrown = (Crown)Instantiate(this.crownPrefab, new Vector3(0, 0, 0), Quaternion.identity);
+        this.gameCrown = Instantiate(this.crownPrefab, new Vector3(0, 0, 0), Quaternion.identity);
     }
 
     public void ShowDieArea(Hero hero)
