@@ -17,9 +17,7 @@ public class Crown : MonoBehaviour {
 
     void PositionCrownOnHero(Hero hero)
     {
-        Vector3 pos = hero.transform.position;
-        Vector3 newPos = new Vector3(pos.x, pos.y , pos.z);
-        this.transform.position = newPos;
+        this.transform.position = hero.transform.position;
     }
 
     void PositionCrownOnSquare(GameSquare square)

@@ -211,7 +211,7 @@ public class GameManager : MonoBehaviour {
         /* spawn N Heroes */
         for (int i = 0; i < numberOfPlayers; i++)
         {
-            Hero hero = this.spawnHero(boardManager.GetStartSquare(), (PlayerColor)i);
+            this.spawnHero(boardManager.GetStartSquare(), (PlayerColor)i);
         } 
 
         InitDieArea();
