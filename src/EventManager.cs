@@ -55,6 +55,10 @@ public class EventManager : MonoBehaviour
     {
         if(this.gameEvents.Count <= 0)
         {
+            if (this.eventsDone != null)
+            {
+                this.eventsDone(this.currentHero, this.currentGameSquare);
+            }
             return;
         }
 
@@ -97,14 +101,7 @@ public class EventManager : MonoBehaviour
             }
         }
 
-        if (this.gameEvents.Count > 0)
-        {
-            TriggerAllEvents();
-        }
-        else if (this.eventsDone != null)
-        {
-            this.eventsDone(this.currentHero, this.currentGameSquare);
-        }
+        TriggerAllEvents();
     }
 
     /* with the crown a skull gives 1 point, otherwise roll again to hit the enemies */
@@ -114,14 +111,7 @@ public class EventManager : MonoBehaviour
         {
             currentHero.points++;
             gameManager.HandleChangeInStates(currentHero);
-            if (this.gameEvents.Count > 0)
-            {
-                TriggerAllEvents();
-            }
-            else if (this.eventsDone != null)
-            {
-                this.eventsDone(this.currentHero, this.currentGameSquare);
-            }
+            TriggerAllEvents();
         }
         else
         {
